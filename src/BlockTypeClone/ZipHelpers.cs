@@ -24,7 +24,7 @@ namespace BelleNor {
 
         public static (bool success, Exception error) Unzip(string zipFileName, string unzipPath) {
             try {
-                string folderName = Path.GetFileNameWithoutExtension(zipFileName);
+                string folderName = unzipPath;
                 if (Directory.Exists(folderName)) {
                     Directory.Delete(folderName, true);
                 }

@@ -45,13 +45,16 @@ namespace BelleNor.Tests {
         }
 
         [Fact]
-        public async Task UnzipReplacesTheOldFolderNamedLikeTheZip() {
-            await ZipHelpers.CreateEntryFromAnyAsync("src", "out.zip");
+        public async Task UnzipReplacesTheTargetFolderOnly() {
+            await ZipHelpers.CreateEntryFromAnyAsync("src", "backup.zip");
+            Directory.CreateDirectory("backup");
             Directory.CreateDirectory("out");
             File.WriteAllText("out/old.txt", "old");
-            Assert.True(ZipHelpers.Unzip("out.zip", "out").success);
+            File.WriteAllText("out/a.txt", "old");
+            Assert.True(ZipHelpers.Unzip("backup.zip", "out").success);
             Assert.False(File.Exists("out/old.txt"));
-            Assert.True(File.Exists("out/a.txt"));
+            Assert.Equal("A", File.ReadAllText("out/a.txt"));
+            Assert.True(Directory.Exists("backup"));
         }
 
         [Fact]
