@@ -16,7 +16,7 @@ namespace BelleNor {
                         archive.CreateEntryFromFile(sourceName, Path.GetFileName(sourceName));
                     }
                 }
-                return (true, (Exception)null);
+                return (true, null);
             } catch (Exception ex) {
                 return (false, ex);
             }
@@ -24,9 +24,8 @@ namespace BelleNor {
 
         public static (bool success, Exception error) Unzip(string zipFileName, string unzipPath) {
             try {
-                string folderName = unzipPath;
-                if (Directory.Exists(folderName)) {
-                    Directory.Delete(folderName, true);
+                if (Directory.Exists(unzipPath)) {
+                    Directory.Delete(unzipPath, true);
                 }
                 ZipFile.ExtractToDirectory(zipFileName, unzipPath);
                 return (true, null);
