@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 
 namespace BelleNor
 {
@@ -8,8 +7,6 @@ namespace BelleNor
     {
         public static void Upis_u_log(string tekst, string userName)
         {
-            string putanja = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-
             bool postojiLog = true;
 
             try
@@ -34,7 +31,6 @@ namespace BelleNor
                 using (StreamWriter file = new StreamWriter(".\\log\\belleNor.log", true))
                 {
                     DateTime dt = DateTime.Now;
-                    String dtString = String.Format("{0:yyyyMMddHHmmss}", dt);
 
                     string poruka = dt.ToString() + " " + userName + " " + tekst;
 
@@ -52,7 +48,6 @@ namespace BelleNor
                 using (StreamWriter file = new StreamWriter(".\\\\log\\\\belleNor.log", true))
                 {
                     DateTime dt = DateTime.Now;
-                    String dtString = String.Format("{0:yyyyMMddHHmmss}", dt);
 
                     string poruka = dt.ToString() + " " + userName + " " + ex.Message;
 
